@@ -62,8 +62,9 @@ public partial class Program
         var box = gameObject.AddComponent<BoxOfStamps>();
         Serialize(box, "anim", gameObject.AddComponent<Animator>());
         Serialize(box, "fallAudios", new[] { new AudioClip() });
-        box.IsOwner = true;
+        box.IsOwner = box.IsServer = true;
         box.SetScrapValue(value);
+        box.OnNetworkSpawn();
         box.Start();
         return box;
     }

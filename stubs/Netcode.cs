@@ -6,9 +6,11 @@ namespace Unity.Netcode
     {
         /// <summary>Set by the host's side.</summary>
         public bool IsOwner { get; set; }
+        public bool IsServer { get; set; }
+        public virtual void OnNetworkSpawn() { }
     }
 
-    public enum SendTo { Everyone }
+    public enum SendTo { Everyone, Server, NotServer }
 
     public class RpcAttribute : System.Attribute { public RpcAttribute(SendTo target) { } }
 }

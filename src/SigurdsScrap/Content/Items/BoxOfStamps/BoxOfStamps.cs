@@ -53,6 +53,16 @@ namespace SigurdsScrap.Content.Items.BoxOfStamps
             this.itemAudio = this.GetComponent<AudioSource>();
         }
 
+        public override void OnNetworkSpawn()
+        {
+            base.OnNetworkSpawn();
+            // Only the server loaded the save, so a client asks it for the base and step.
+            if (!this.IsServer)
+            {
+                this.RequestStampBoxRpc();
+            }
+        }
+
         public override void JiggleItemEffect(float audioVolume)
         {
             base.JiggleItemEffect(audioVolume);
@@ -116,6 +126,23 @@ namespace SigurdsScrap.Content.Items.BoxOfStamps
             this.SetScrapValue(value);
             this.baseValue = syncValue;
             this.UpdateAnimation(syncAnim);
+        }
+
+        [Rpc(SendTo.Server)]
+        private void RequestStampBoxRpc()
+        {
+            // As on load, zero means the box was never shaken and there is nothing to send.
+            if (this.baseValue > 0)
+            {
+                this.LoadStampBoxRpc(this.baseValue, this.animProgress);
+            }
+        }
+
+        [Rpc(SendTo.NotServer)]
+        private void LoadStampBoxRpc(int syncValue, int syncAnim)
+        {
+            this.baseValue = syncValue;
+            this.UpdateAnimation(syncAnim, false);
         }
 
         private void UpdateAnimation(int progress, bool fresh = true)
